@@ -111,6 +111,6 @@ public class StorePanel : BasePanel
 
 	public void OnRestoreButtonClicked()
 	{
-
+		Singleton<InAppPurchases>.Instance.RestorePurchases();
 	}
 }

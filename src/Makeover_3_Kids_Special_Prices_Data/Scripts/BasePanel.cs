@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The base of every panel that GameNavigationController pushes.
+public class BasePanel : MonoBehaviour
+{
+}
