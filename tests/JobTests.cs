@@ -287,6 +287,8 @@ public class JobTests
         Assert.False(Game.charactersDictionary["2"].isLocked);
         Assert.True(Singleton<SurprizeBox>.Instance.gameObject.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("SBOX_ITEMS"));
+        Scene.Run("wait 21");
+        Assert.False(Singleton<SurprizeBox>.Instance.gameObject.activeSelf);
     }
 
     [Fact]
