@@ -201,14 +201,14 @@ public static class Scene
     {
         return Enumerable.Range(0, count).Select(i =>
         {
-            GameObject item = Child(grid, i.ToString());
-            item.AddComponent<UITexture>().mainTexture = Blank(what + " " + i);
+            UITexture item = Widget(grid, i.ToString());
+            item.mainTexture = Blank(what + " " + i);
             if (lockIndex == 1)
             {
-                Child(item, "label");
+                Child(item.gameObject, "label");
             }
-            Child(item, "lock");
-            return item;
+            Child(item.gameObject, "lock");
+            return item.gameObject;
         }).ToArray();
     }
 
