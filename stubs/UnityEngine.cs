@@ -326,7 +326,9 @@ namespace UnityEngine
 
         public static void Register(string path, Func<GameObject> prefab)
         {
-            assets[path] = new GameObject(path) { build = prefab };
+            GameObject holder = new GameObject(path) { build = prefab };
+            Engine.objects.Remove(holder); // a prefab is not part of the scene
+            assets[path] = holder;
         }
 
         public static T Load<T>(string path) where T : Object
