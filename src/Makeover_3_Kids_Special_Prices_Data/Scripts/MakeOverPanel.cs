@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MakeOverPanel : BasePanel 
 {
-    private BaseItem itemsToUnlock;
+    private BaseItem itemToUnlock;
 
     public UITexture girlHead;
     public UITexture boy;
@@ -220,7 +220,7 @@ public class MakeOverPanel : BasePanel
     // INCOMING CALLBACKS
     public void OnClickBoyTableItem(GameObject itemName)
     {
-        itemsToUnlock = Singleton<GameManager>.Instance.mainCategoryDictionary[itemName.name];
+        itemToUnlock = Singleton<GameManager>.Instance.mainCategoryDictionary[itemName.name];
 
         Singleton<SoundManager>.Instance.PlayButton1Sound();
         if (!Singleton<GameManager>.Instance.mainCategoryDictionary[itemName.name].isLocked)
@@ -242,8 +242,8 @@ public class MakeOverPanel : BasePanel
         else
         {
 
-            Singleton<InAppPurchases>.Instance.itemToUnlock = itemsToUnlock;
-            Singleton<InAppPurchases>.Instance.itemToUnlockText = itemsToUnlock.itemName;
+            Singleton<InAppPurchases>.Instance.itemToUnlock = itemToUnlock;
+            Singleton<InAppPurchases>.Instance.itemToUnlockText = itemToUnlock.itemName;
             Singleton<InAppPurchases>.Instance.itemToUnlockTexture = itemName.gameObject.GetComponent<UITexture>().mainTexture;
 
             GameNavigationController.Instance.PushPanel(GameNavigationController.GameState.WatchVideoPopup);
@@ -262,7 +262,7 @@ public class MakeOverPanel : BasePanel
         }
         else
         {
-            itemsToUnlock = Singleton<GameManager>.Instance.boyShirtDictionary[ItemName.name];
+            itemToUnlock = Singleton<GameManager>.Instance.boyShirtDictionary[ItemName.name];
 
             if (!Singleton<GameManager>.Instance.boyShirtDictionary[ItemName.name].isLocked)
             {
@@ -286,7 +286,7 @@ public class MakeOverPanel : BasePanel
             }
             else
             {
-                Singleton<InAppPurchases>.Instance.itemToUnlock = itemsToUnlock;
+                Singleton<InAppPurchases>.Instance.itemToUnlock = itemToUnlock;
                 Singleton<InAppPurchases>.Instance.itemToUnlockText = "Boy Shirt";
                 Singleton<InAppPurchases>.Instance.itemToUnlockTexture = ItemName.gameObject.GetComponent<UITexture>().mainTexture;
 
@@ -307,7 +307,7 @@ public class MakeOverPanel : BasePanel
         }
         else
         {
-            itemsToUnlock = Singleton<GameManager>.Instance.boyPantsDictionary[ItemName.name];
+            itemToUnlock = Singleton<GameManager>.Instance.boyPantsDictionary[ItemName.name];
             if (!Singleton<GameManager>.Instance.boyPantsDictionary[ItemName.name].isLocked)
             {
                 Singleton<SoundManager>.Instance.PlayButton1Sound();
@@ -346,7 +346,7 @@ public class MakeOverPanel : BasePanel
             }
             else
             {
-                Singleton<InAppPurchases>.Instance.itemToUnlock = itemsToUnlock;
+                Singleton<InAppPurchases>.Instance.itemToUnlock = itemToUnlock;
                 Singleton<InAppPurchases>.Instance.itemToUnlockText = "Boy Pant";
                 Singleton<InAppPurchases>.Instance.itemToUnlockTexture = ItemName.gameObject.GetComponent<UITexture>().mainTexture;
 
@@ -367,7 +367,7 @@ public class MakeOverPanel : BasePanel
         }
         else
         {
-            itemsToUnlock = Singleton<GameManager>.Instance.boyShoesDictionary[ItemName.name];
+            itemToUnlock = Singleton<GameManager>.Instance.boyShoesDictionary[ItemName.name];
             if (!Singleton<GameManager>.Instance.boyShoesDictionary[ItemName.name].isLocked)
             {
                 Singleton<SoundManager>.Instance.PlayButton1Sound();
@@ -381,7 +381,7 @@ public class MakeOverPanel : BasePanel
             }
             else
             {
-                Singleton<InAppPurchases>.Instance.itemToUnlock = itemsToUnlock;
+                Singleton<InAppPurchases>.Instance.itemToUnlock = itemToUnlock;
                 Singleton<InAppPurchases>.Instance.itemToUnlockText = "Boy Shoes";
                 Singleton<InAppPurchases>.Instance.itemToUnlockTexture = ItemName.gameObject.GetComponent<UITexture>().mainTexture;
 
@@ -402,7 +402,7 @@ public class MakeOverPanel : BasePanel
         }
         else
         {
-            itemsToUnlock = Singleton<GameManager>.Instance.girlDressDictionary[ItemName.name];
+            itemToUnlock = Singleton<GameManager>.Instance.girlDressDictionary[ItemName.name];
             if (!Singleton<GameManager>.Instance.girlDressDictionary[ItemName.name].isLocked)
             {
                 Singleton<SoundManager>.Instance.PlayButton1Sound();
@@ -416,7 +416,7 @@ public class MakeOverPanel : BasePanel
             }
             else
             {
-                Singleton<InAppPurchases>.Instance.itemToUnlock = itemsToUnlock;
+                Singleton<InAppPurchases>.Instance.itemToUnlock = itemToUnlock;
                 Singleton<InAppPurchases>.Instance.itemToUnlockText = "Girl Dress";
                 Singleton<InAppPurchases>.Instance.itemToUnlockTexture = ItemName.gameObject.GetComponent<UITexture>().mainTexture;
 
@@ -437,7 +437,7 @@ public class MakeOverPanel : BasePanel
         }
         else
         {
-            itemsToUnlock = Singleton<GameManager>.Instance.girlShoesDictionary[ItemName.name];
+            itemToUnlock = Singleton<GameManager>.Instance.girlShoesDictionary[ItemName.name];
             if (!Singleton<GameManager>.Instance.girlShoesDictionary[ItemName.name].isLocked)
             {
                 Singleton<SoundManager>.Instance.PlayButton1Sound();
@@ -451,7 +451,7 @@ public class MakeOverPanel : BasePanel
             }
             else
             {
-                Singleton<InAppPurchases>.Instance.itemToUnlock = itemsToUnlock;
+                Singleton<InAppPurchases>.Instance.itemToUnlock = itemToUnlock;
                 Singleton<InAppPurchases>.Instance.itemToUnlockText = "Girl Shoes";
                 Singleton<InAppPurchases>.Instance.itemToUnlockTexture = ItemName.gameObject.GetComponent<UITexture>().mainTexture;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SelectionScreenPanel : BasePanel 
 {
-    private BaseItem itemsToUnlock;
+    private BaseItem itemToUnlock;
 
     public GameObject selectionGrid;
     
@@ -47,7 +47,7 @@ public class SelectionScreenPanel : BasePanel
     // INCOMING CALLBACKS
     public void OnCharacterSelection(GameObject characterName)
     {
-        itemsToUnlock = Singleton<GameManager>.Instance.charactersDictionary[characterName.name];
+        itemToUnlock = Singleton<GameManager>.Instance.charactersDictionary[characterName.name];
 
         if (!Singleton<GameManager>.Instance.charactersDictionary[characterName.name].isLocked)
         {
@@ -60,7 +60,7 @@ public class SelectionScreenPanel : BasePanel
         }
         else
         {
-            Singleton<InAppPurchases>.Instance.itemToUnlock = itemsToUnlock;
+            Singleton<InAppPurchases>.Instance.itemToUnlock = itemToUnlock;
             Singleton<InAppPurchases>.Instance.itemToUnlockText = "Characters";
             Singleton<InAppPurchases>.Instance.itemToUnlockTexture = characterName.gameObject.GetComponent<UITexture>().mainTexture;
 
