@@ -7,12 +7,12 @@ public class StorePanel : BasePanel
 
 	public UITexture[] watchVideoButtons;
 
-	public UnityEngine.Texture[] itemsTextures;
+	public Texture[] itemsTextures;
 
 	public UIButton buyButton;
 
-	public UnityEngine.Texture watchButtonGreyed;
-	public UnityEngine.Texture buyButtonGreyed;
+	public Texture watchButtonGreyed;
+	public Texture buyButtonGreyed;
 
 	void Awake()
 	{
