@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, then the rules they rest on: each through the scene of example/,
+// One test for each of the game's jobs, then the rules they rest on: each through the scene of example/,
 // from empty PlayerPrefs. The engine stand-in's state is static, so the tests run one at a time.
 using System;
 using System.IO;
